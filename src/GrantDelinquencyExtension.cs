@@ -7,7 +7,6 @@ namespace Welririx.Billing
     using Welririx.Core.MetaData;
     using Welririx.UI.Web;
     using Welririx.UI.Web.Controls;
-    using Welririx.Finance;
 
     /// <summary>
     /// Summary description for GrantDelinquencyExtension.
